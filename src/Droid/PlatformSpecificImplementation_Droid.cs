@@ -4,6 +4,9 @@ using Android.App;
 using Android.Content.PM;
 
 using AndroidX.Core.Content.PM;
+using Xamarin.Forms;
+
+[assembly: Dependency(typeof(ZenveVan.Droid.PlatformSpecificImplementation_Droid))]
 
 namespace ZenveVan.Droid
 {

@@ -44,9 +44,9 @@ namespace ZenveVan.Utilities
       {
         try
         {         
-           // Configure is async void. It blocks on the fetch but parses after an await, so
-           // IsCurrent may run before the properties are loaded.
-           Properties.Configure(Url);
+           // Waits until the properties are loaded, so IsCurrent reads them and a failed fetch or
+           // parse lands in the catch.
+           Properties.Configure(Url).Wait();
            this.IsCurrent();
         }
         catch(Exception)

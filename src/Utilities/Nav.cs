@@ -37,9 +37,9 @@ namespace ZenveVan.Utilities
 
         if(helpDirectories.Any(Url.ToLower().Contains))
         {
-          // Help pages are opened externally with "?View=MobileView" appended. An address that
-          // already has a query string gets a second "?".
-          Url = string.Format("{0}?{1}={2}", Url, "View", "MobileView");
+          // Help pages are opened externally with View=MobileView appended, after "&" when the
+          // address already has a query string and after "?" otherwise.
+          Url = string.Format("{0}{1}{2}={3}", Url, Url.Contains("?") ? "&" : "?", "View", "MobileView");
         }
                 
         // Parsing first makes a malformed address throw before the launch. The catch swallows it.

@@ -1,5 +1,6 @@
 using System;
 using System.Net.Http;
+using System.Threading.Tasks;
 using System.Xml;
 using Xamarin.Forms;
 
@@ -33,10 +34,10 @@ namespace ZenveVan.Utilities
       object value = string.Empty;
 
       Application.Current.Properties.TryGetValue(key, out value);
-      return value.ToString();
+      return value?.ToString() ?? string.Empty;
     }
 
-    public static async void Configure(string url)
+    public static async Task Configure(string url)
     {
       string configurationPath = "Configuration/";
 
@@ -48,7 +49,7 @@ namespace ZenveVan.Utilities
 
       if (request.IsSuccessStatusCode)
 			{
-			  var configurationInfo = await request.Content.ReadAsStringAsync();
+			  var configurationInfo = await request.Content.ReadAsStringAsync().ConfigureAwait(false);
 
 				// Unwraps XML that the server returns as a JSON-escaped string, by removing
 				// backslashes and the outer quotes.
