@@ -35,7 +35,7 @@ namespace Android.Content
 {
   public class Context
   {
-    public string PackageName => Android.Content.PM.PackageManager.Manifest().Attribute("package").Value;
+    public string PackageName => Android.Content.PM.PackageManager.Manifest.Attribute("package").Value;
     public Android.Content.PM.PackageManager PackageManager { get; } = new Android.Content.PM.PackageManager();
   }
 }
@@ -66,17 +66,17 @@ namespace Android.Content.PM
   {
     static readonly XNamespace AndroidNamespace = "http://schemas.android.com/apk/res/android";
 
-    internal static XElement Manifest() => XElement.Load(Path.Combine(AppContext.BaseDirectory, "AndroidManifest.xml"));
+    /// <summary>The installed package's manifest, read once.</summary>
+    internal static readonly XElement Manifest = XElement.Load(Path.Combine(AppContext.BaseDirectory, "AndroidManifest.xml"));
 
     public PackageInfo GetPackageInfo(string packageName, PackageInfoFlags flags)
     {
-      var manifest = Manifest();
-      if (manifest.Attribute("package").Value != packageName) throw new NameNotFoundException(packageName);
+      if (Manifest.Attribute("package").Value != packageName) throw new NameNotFoundException(packageName);
       return new PackageInfo
       {
         PackageName = packageName,
-        VersionName = (string)manifest.Attribute(AndroidNamespace + "versionName"),
-        LongVersionCode = (long)manifest.Attribute(AndroidNamespace + "versionCode")
+        VersionName = (string)Manifest.Attribute(AndroidNamespace + "versionName"),
+        LongVersionCode = (long)Manifest.Attribute(AndroidNamespace + "versionCode")
       };
     }
 

@@ -117,10 +117,10 @@ namespace ZenveVan.Tests
       return document.DocumentElement.ChildNodes;
     }
 
-    /// <summary>stubs/Site, started as the README does, for the tests of this class.</summary>
+    /// <summary>stubs/Site, for the tests of this class.</summary>
     public sealed class Site : IDisposable
     {
-      readonly Process site = Process.Start(new ProcessStartInfo("dotnet", "run --no-build --project " + Path.Combine(TestDevice.Root, "stubs", "Site")) { RedirectStandardOutput = true });
+      readonly Process site = Process.Start(TestDevice.Run("Site"));
 
       public Site()
       {

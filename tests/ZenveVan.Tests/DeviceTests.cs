@@ -9,7 +9,7 @@ namespace ZenveVan.Tests
 {
   public class DeviceTests
   {
-    const string Release = "google/oriole/oriole:14/UQ1A/1:user/release-keys";
+    public const string Release = "google/oriole/oriole:14/UQ1A/1:user/release-keys";
     public const string Emulator = "google/sdk_gphone64_x86_64/emu64x:14/UE1A/1:userdebug/dev-keys generic";
 
     [Theory]
@@ -17,11 +17,7 @@ namespace ZenveVan.Tests
     [InlineData(Emulator, "", "ALERT Connection Error | ")]
     public async Task The_device_starts_the_app_and_a_failed_check_ends_it(string fingerprint, string tags, string alert)
     {
-      var start = new ProcessStartInfo("dotnet", "run --no-build --project " + Path.Combine(TestDevice.Root, "stubs", "Device"))
-      {
-        RedirectStandardInput = true,
-        RedirectStandardOutput = true
-      };
+      var start = TestDevice.Run("Device");
       start.Environment["ANDROID_BUILD_FINGERPRINT"] = fingerprint;
       start.Environment["ANDROID_BUILD_TAGS"] = tags;
       using var device = Process.Start(start);
@@ -68,12 +64,19 @@ namespace ZenveVan.Tests
       File.Copy("/bin/true", Path.Combine(WithSu, "su"));
     }
 
+    /// <summary>A stand-in in stubs/, started as the README does, its standard streams as pipes.</summary>
+    public static ProcessStartInfo Run(string stub) => new ProcessStartInfo("dotnet", "run --no-build --project " + Path.Combine(Root, "stubs", stub))
+    {
+      RedirectStandardInput = true,
+      RedirectStandardOutput = true
+    };
+
     static string FindRoot(string folder) => File.Exists(Path.Combine(folder, "ZenveVan.sln")) ? folder : FindRoot(Path.GetDirectoryName(folder.TrimEnd('/')));
 
     public static TestDevice Set(string fingerprint, string tags, bool suOnPath)
     {
       var device = new TestDevice();
-      Apply("google/oriole/oriole:14/UQ1A/1:user/release-keys", null, NoSu);
+      Apply(DeviceTests.Release, null, NoSu);
       Assert.True(new PlatformSpecificImplementation_Droid().isOSAuthentic());
       Apply(fingerprint, tags, suOnPath ? WithSu : NoSu);
       return device;
