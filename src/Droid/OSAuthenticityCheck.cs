@@ -70,9 +70,8 @@ namespace ZenveVan.Droid
     {
         try
         {
-          // Any successful exec of "su" counts as rooted. The started process is not waited on or
-          // closed.
-          Java.Lang.Runtime.GetRuntime().Exec("su");
+          // Any successful exec of "su" counts as rooted. The started process is destroyed at once.
+          Java.Lang.Runtime.GetRuntime().Exec("su").Destroy();
           return true;
         }     
         catch (Java.Lang.Exception e)

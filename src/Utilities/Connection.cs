@@ -103,13 +103,13 @@ namespace ZenveVan.Utilities
     {
       try
       {
-        HttpClient Client = DependencyService.Get<PlatformSpecificInterface>().GetHttpClient();
+        using HttpClient Client = DependencyService.Get<PlatformSpecificInterface>().GetHttpClient();
         Client.BaseAddress = new Uri(this.Url);
         Client.DefaultRequestHeaders.Accept.Clear();
         
         // Blocks on .Result. Any failure, including a pin mismatch that rejects TLS, lands in the
         // catch as unavailable.
-        HttpResponseMessage request = Client.GetAsync(this.Url).Result;
+        using HttpResponseMessage request = Client.GetAsync(this.Url).Result;
         
         isSiteAvailable = request.IsSuccessStatusCode;
       }
@@ -124,9 +124,10 @@ namespace ZenveVan.Utilities
 
     public bool PinPublicKey(object sender, System.Security.Cryptography.X509Certificates.X509Certificate certificate, System.Security.Cryptography.X509Certificates.X509Chain chain, System.Net.Security.SslPolicyErrors sslPolicyErrors)
     {
-       // Returns as soon as any certificate in the chain matches a pin, so pinning only an
-       // intermediate is enough. sslPolicyErrors is not consulted.
-       if(certificate == null || chain == null)
+       // Refuses a chain that fails the platform's own validation, then returns as soon as any
+       // certificate in the chain matches a pin, so pinning only an intermediate is enough. Local
+       // skips both checks.
+       if(certificate == null || chain == null || (sslPolicyErrors != SslPolicyErrors.None && Url != Urls.Local))
       { 
         isCertValid = false;
         return isCertValid;

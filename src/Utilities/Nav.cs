@@ -17,13 +17,18 @@ namespace ZenveVan.Utilities
       "/help/"
     };
 
+    private static string[] appSites =
+    {
+      Urls.Local, Urls.Development, Urls.Staging, Urls.TST3, Urls.Production
+    };
+
     public static bool NavigationIsWithinApp(WebNavigatingEventArgs e)
     {
       foreach(string path in accessibleDirectories)
       {
-        // An address stays in the app when it contains an allowed directory and no help directory,
-        // e.g. "/mobile/help/" goes outside.
-        if (e.Url.IndexOf(path, StringComparison.OrdinalIgnoreCase) >= 0 && !helpDirectories.Any(e.Url.ToLower().Contains)) return true;
+        // An address stays in the app when it is on one of the app's sites and contains an allowed
+        // directory and no help directory, e.g. "/mobile/help/" goes outside.
+        if (e.Url.IndexOf(path, StringComparison.OrdinalIgnoreCase) >= 0 && !helpDirectories.Any(e.Url.ToLower().Contains) && appSites.Any(site => e.Url.StartsWith(new Uri(site).GetLeftPart(UriPartial.Authority) + "/", StringComparison.OrdinalIgnoreCase))) return true;
       }
 
       return false;

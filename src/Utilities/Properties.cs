@@ -41,11 +41,11 @@ namespace ZenveVan.Utilities
     {
       string configurationPath = "Configuration/";
 
-      HttpClient Client = DependencyService.Get<PlatformSpecificInterface>().GetHttpClient();
+      using HttpClient Client = DependencyService.Get<PlatformSpecificInterface>().GetHttpClient();
         Client.BaseAddress = new Uri(url);
         Client.DefaultRequestHeaders.Accept.Clear();
         
-        HttpResponseMessage request = Client.GetAsync(configurationPath).Result;
+        using HttpResponseMessage request = await Client.GetAsync(configurationPath).ConfigureAwait(false);
 
       if (request.IsSuccessStatusCode)
 			{

@@ -26,7 +26,7 @@ namespace Java.Lang
     public static Runtime GetRuntime() => Current;
 
     /// <summary>Starts the command with its standard streams as pipes; the caller owns the process.</summary>
-    public System.Diagnostics.Process Exec(string command)
+    public Process Exec(string command)
     {
       var words = command.Split(' ', System.StringSplitOptions.RemoveEmptyEntries);
       var start = new ProcessStartInfo(words[0], words.Skip(1))
@@ -38,12 +38,27 @@ namespace Java.Lang
       };
       try
       {
-        return System.Diagnostics.Process.Start(start);
+        return new Process(System.Diagnostics.Process.Start(start));
       }
       catch (Win32Exception e)
       {
         throw new Exception("java.io.IOException", "Cannot run program \"" + words[0] + "\": " + e.Message);
       }
+    }
+  }
+
+  /// <summary>A started program, as java.lang.Process.</summary>
+  public class Process
+  {
+    readonly System.Diagnostics.Process process;
+
+    public Process(System.Diagnostics.Process process) { this.process = process; }
+
+    /// <summary>Ends the program, when it still runs, and closes its streams.</summary>
+    public void Destroy()
+    {
+      process.Kill();
+      process.Dispose();
     }
   }
 }

@@ -2,7 +2,10 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
+using System.Net.Security;
 using System.Net.Sockets;
+using System.Security.Cryptography;
+using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
@@ -30,6 +33,10 @@ namespace ZenveVan.Tests
       using var device = TestDevice.Set(DeviceTests.Emulator, null, false);
 
       var local = new Connection { Url = Urls.Local };
+      // The configuration loads without holding up its caller.
+      var loading = Properties.Configure(local.Url);
+      Assert.False(loading.IsCompleted);
+      loading.Wait();
       Assert.True(local.IsConnectable());
       Assert.True(local.isCurrentVersion);
       Assert.Equal("8", Properties.LookUp(AndroidKeys.AndroidMinimumSupportedVersion));
@@ -39,6 +46,21 @@ namespace ZenveVan.Tests
       Assert.False(production.IsConnectable());
       Assert.False(production.isSiteAvailable);
       Assert.False(Connection.isCertValid);
+    }
+
+    [Theory]
+    [InlineData(SslPolicyErrors.None, true)]
+    [InlineData(SslPolicyErrors.RemoteCertificateChainErrors, false)]
+    public void A_chain_holding_a_pinned_key_passes_only_when_the_platform_accepts_it(SslPolicyErrors errors, bool valid)
+    {
+      using var issuer = ECDsa.Create();
+      var pinnedKey = new PublicKey(new Oid("1.2.840.113549.1.1.1"), new AsnEncodedData(new byte[] { 5, 0 }), new AsnEncodedData(Convert.FromHexString(SslKeys.Pins.Development[0].Value)));
+      using var certificate = new CertificateRequest(new X500DistinguishedName("CN=dev.example"), pinnedKey, HashAlgorithmName.SHA256)
+        .Create(new X500DistinguishedName("CN=Interceptor"), X509SignatureGenerator.CreateForECDsa(issuer), DateTimeOffset.Now.AddDays(-1), DateTimeOffset.Now.AddDays(1), new byte[] { 1 });
+      using var chain = new X509Chain();
+      chain.Build(certificate);
+
+      Assert.Equal(valid, new Connection { Url = Urls.Development }.PinPublicKey(null, certificate, chain, errors));
     }
 
     [Theory]

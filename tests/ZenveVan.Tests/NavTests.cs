@@ -14,6 +14,7 @@ namespace ZenveVan.Tests
     [InlineData("https://app.example/mobile/account/", false, null)]
     [InlineData("https://app.example/WebPay/checkout", false, null)]
     [InlineData("https://www.example.org/news", true, "https://www.example.org/news")]
+    [InlineData("https://www.example.org/mobile/news", true, "https://www.example.org/mobile/news")]
     [InlineData("https://app.example/mobile/help/faq", true, "https://app.example/mobile/help/faq?View=MobileView")]
     [InlineData("https://app.example/mobile/help/faq?topic=2", true, "https://app.example/mobile/help/faq?topic=2&View=MobileView")]
     [InlineData("tel:+15555550100", true, "tel:+15555550100")]
