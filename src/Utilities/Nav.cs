@@ -17,10 +17,11 @@ namespace ZenveVan.Utilities
       "/help/"
     };
 
-    private static string[] appSites =
+    // The root of each of the app's sites, e.g. "https://app.example/".
+    private static string[] appSites = new[]
     {
       Urls.Local, Urls.Development, Urls.Staging, Urls.TST3, Urls.Production
-    };
+    }.Select(site => new Uri(site).GetLeftPart(UriPartial.Authority) + "/").ToArray();
 
     public static bool NavigationIsWithinApp(WebNavigatingEventArgs e)
     {
@@ -28,7 +29,7 @@ namespace ZenveVan.Utilities
       {
         // An address stays in the app when it is on one of the app's sites and contains an allowed
         // directory and no help directory, e.g. "/mobile/help/" goes outside.
-        if (e.Url.IndexOf(path, StringComparison.OrdinalIgnoreCase) >= 0 && !helpDirectories.Any(e.Url.ToLower().Contains) && appSites.Any(site => e.Url.StartsWith(new Uri(site).GetLeftPart(UriPartial.Authority) + "/", StringComparison.OrdinalIgnoreCase))) return true;
+        if (e.Url.IndexOf(path, StringComparison.OrdinalIgnoreCase) >= 0 && !helpDirectories.Any(e.Url.ToLower().Contains) && appSites.Any(site => e.Url.StartsWith(site, StringComparison.OrdinalIgnoreCase))) return true;
       }
 
       return false;
