@@ -109,9 +109,9 @@ namespace ZenveVan.Utilities
         
         // Blocks on .Result. Any failure, including a pin mismatch that rejects TLS, lands in the
         // catch as unavailable.
-        using HttpResponseMessage request = Client.GetAsync(this.Url).Result;
+        using HttpResponseMessage response = Client.GetAsync(this.Url).Result;
         
-        isSiteAvailable = request.IsSuccessStatusCode;
+        isSiteAvailable = response.IsSuccessStatusCode;
       }
       catch(Exception)
       {

@@ -45,11 +45,11 @@ namespace ZenveVan.Utilities
         Client.BaseAddress = new Uri(url);
         Client.DefaultRequestHeaders.Accept.Clear();
         
-        using HttpResponseMessage request = await Client.GetAsync(configurationPath).ConfigureAwait(false);
+        using HttpResponseMessage response = await Client.GetAsync(configurationPath).ConfigureAwait(false);
 
-      if (request.IsSuccessStatusCode)
+      if (response.IsSuccessStatusCode)
 			{
-			  var configurationInfo = await request.Content.ReadAsStringAsync().ConfigureAwait(false);
+			  var configurationInfo = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
 
 				// Unwraps XML that the server returns as a JSON-escaped string, by removing
 				// backslashes and the outer quotes.
