@@ -25,11 +25,14 @@ namespace ZenveVan.Utilities
 
     public static bool NavigationIsWithinApp(WebNavigatingEventArgs e)
     {
+      // Only the app's own sites stay in the app.
+      if (!appSites.Any(site => e.Url.StartsWith(site, StringComparison.OrdinalIgnoreCase))) return false;
+
       foreach(string path in accessibleDirectories)
       {
-        // An address stays in the app when it is on one of the app's sites and contains an allowed
-        // directory and no help directory, e.g. "/mobile/help/" goes outside.
-        if (e.Url.IndexOf(path, StringComparison.OrdinalIgnoreCase) >= 0 && !helpDirectories.Any(e.Url.ToLower().Contains) && appSites.Any(site => e.Url.StartsWith(site, StringComparison.OrdinalIgnoreCase))) return true;
+        // An address stays in the app when it contains an allowed directory and no help directory,
+        // e.g. "/mobile/help/" goes outside.
+        if (e.Url.IndexOf(path, StringComparison.OrdinalIgnoreCase) >= 0 && !helpDirectories.Any(e.Url.ToLower().Contains)) return true;
       }
 
       return false;
